@@ -1,5 +1,5 @@
 using DomainsServers.Services;
-using CyronoStudioCore.Services.ISV;
+using SketchmanStudioCore.Services.ISV;
 using System.Windows;
 
 namespace DomainsServers

@@ -2,7 +2,7 @@ using DomainsServers.Data;
 using DomainsServers.Data.TreeControl;
 using DomainsServers.Services;
 using DomainsServers.Windows;
-using CyronoStudioCore.Services.ISV;
+using SketchmanStudioCore.Services.ISV;
 using System.Timers;
 using System.Windows;
 
@@ -41,11 +41,11 @@ namespace DomainsServers
                 Interval = TimeSpan.FromHours(24).TotalMilliseconds
             };
 
-            // System.Timers.Timer raises Elapsed on a thread-pool thread, not the UI thread, so
-            // the check and anything it shows run off the dispatcher.
+            // System.Timers.Timer raises Elapsed on a thread-pool thread, so the check is handed
+            // to the window's dispatcher: the trial window it may show needs the UI thread.
             timer.Elapsed += (s, e) =>
             {
-                checkLicenseStateOnServer();
+                Dispatcher.Invoke(checkLicenseStateOnServer);
             };
 
             timer.Start();

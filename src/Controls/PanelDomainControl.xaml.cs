@@ -85,6 +85,10 @@ namespace DomainsServers.Controls
 
         private void goToServer_Clicked(object sender, System.Windows.Input.MouseButtonEventArgs e)
         {
+            var item = this.DataContext as DataDomain;
+            if (item?.server == null) return;
+
+            DataCenter.dataCenter.selectedTreeItem = item.server.treeItem;
         }
 
         private void domainListItem_OpenInApp(object sender, RoutedEventArgs e)

@@ -89,7 +89,7 @@ namespace DomainsServers.Controls
             var item = listDomains.SelectedItem as DataDomain;
             if (item == null) return;
 
-
+            DataCenter.dataCenter.selectedTreeItem = item.treeItem;
         }
 
         private void domainListItem_Delete(object sender, RoutedEventArgs e)

@@ -1,6 +1,6 @@
 using DomainsServers.Data.DbModels;
 using DomainsServers.Data.TreeControl;
-using DomainsServers.Windows.DomainWindow;
+using static DomainsServers.Windows.DomainWindow;
 using System.Collections.ObjectModel;
 
 namespace DomainsServers.Data;

@@ -12,11 +12,6 @@ namespace DomainsServers.Services
     public class CommonActions
     {
 
-        /// <summary>
-        /// One shared trial window is created at class load and reused for every showTrial call.
-        /// </summary>
-        static Windows.TrialWindow trialWindow = new Windows.TrialWindow();
-
         public static bool deleteServer(DataServer dataServer)
         {
             string message = DomainsServers.Properties.Resources.Question_DeleteServer.Replace("{NAME}", dataServer.serverName);
@@ -91,8 +86,12 @@ namespace DomainsServers.Services
             return true;
         }
 
+        /// <summary>
+        /// A new trial window each time: WPF cannot show a window again once it has closed.
+        /// </summary>
         internal static void showTrial()
         {
+            Windows.TrialWindow trialWindow = new Windows.TrialWindow();
             trialWindow.Owner = Application.Current.MainWindow;
             trialWindow.ShowDialog();
         }

@@ -15,7 +15,8 @@ namespace DomainsServers.Services
 
 		/// <summary>
 		/// Runs the blocking query on the thread pool. Returns false on the rate-limit reply or an
-		/// exception, and true even if no field matched.
+		/// exception, and true even if no field matched. The await does not come back to the
+		/// caller's context, so a caller that blocks on Result (the domain dialog) cannot deadlock.
 		/// </summary>
 		public async Task<bool> parseDomain(string domainName)
 		{
@@ -79,7 +80,7 @@ namespace DomainsServers.Services
 				}
 
 				return true;
-			});
+			}).ConfigureAwait(false);
 		}
 	}
 }

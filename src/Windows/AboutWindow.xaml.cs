@@ -6,7 +6,7 @@ using System.Windows.Controls;
 using DomainsServers.Properties;
 using DomainsServers.Services;
 using Button = System.Windows.Controls.Button;
-using CyronoStudioCore.Services.ISV;
+using SketchmanStudioCore.Services.ISV;
 
 namespace DomainsServers.Windows
 {

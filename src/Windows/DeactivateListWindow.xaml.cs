@@ -1,7 +1,7 @@
 using DomainsServers.Data;
 using DomainsServers.Data.DbActions;
 using DomainsServers.Data.DbModels;
-using CyronoStudioCore.Services.ISV;
+using SketchmanStudioCore.Services.ISV;
 using System.ComponentModel;
 using System.Windows;
 

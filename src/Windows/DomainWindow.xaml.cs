@@ -115,7 +115,7 @@ namespace DomainsServers.Windows
             }
         }
 
-        public DomainWindow(ITreeItem startupTreeItem, DataDomain? dataDomain, bool isEditMode)
+        public DomainWindow(ITreeItem startupTreeItem, DataDomain? dataDomain = null, bool isEditMode = false)
         {
             InitializeComponent();
 

@@ -22,7 +22,7 @@ namespace DomainsServers.Windows
         /// isEditMode decides the action: true edits editingServer, false creates a server under
         /// openByTreeItem.
         /// </summary>
-        public ServerWindow(ITreeItem openByTreeItem, DataServer editingServer, bool isEditMode)
+        public ServerWindow(ITreeItem openByTreeItem, DataServer editingServer = null, bool isEditMode = false)
         {
             InitializeComponent();
             this.isEditMode = isEditMode;

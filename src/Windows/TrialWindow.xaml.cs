@@ -1,6 +1,6 @@
 using System.Windows;
 using DomainsServers.Services;
-using CyronoStudioCore.Services.ISV;
+using SketchmanStudioCore.Services.ISV;
 
 namespace DomainsServers.Windows;
 

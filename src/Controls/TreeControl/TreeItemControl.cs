@@ -6,7 +6,6 @@ using System.Windows.Input;
 using DomainsServers.Data;
 using DomainsServers.Data.Managers;
 using DomainsServers.Data.TreeControl;
-using DomainsServers.Data.SQLite;
 using DomainsServers.Services;
 using DomainsServers.Windows;
 
