@@ -147,6 +147,11 @@ namespace DomainsServers.Windows
 
             // Blocks the UI thread until the DNS query finishes.
             var result = lookup.QueryAsync(textDomain.Text, QueryType.A).Result;
+            var record = result.Answers.ARecords().FirstOrDefault();
+            if (record != null)
+            {
+                viewModel.dataDomain.domainIp = record.Address.ToString();
+            }
         }
 
         private void cancel_Clicked(object sender, RoutedEventArgs e)

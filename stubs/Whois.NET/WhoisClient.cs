@@ -10,7 +10,7 @@ namespace Whois.NET
 {
     public class WhoisResponse
     {
-        /// <summary>The replies of every server asked, in the order they came.</summary>
+        /// <summary>The reply of the last server that answered, the end of the referral chain.</summary>
         public string Raw { get; set; } = "";
     }
 
@@ -28,7 +28,7 @@ namespace Whois.NET
             bool followReferrals = string.IsNullOrEmpty(server);
             string? nextServer = followReferrals ? (Environment.GetEnvironmentVariable("WHOIS_SERVER") ?? "whois.iana.org") : server;
             List<string> asked = new List<string>();
-            StringBuilder raw = new StringBuilder();
+            string raw = "";
 
             while (nextServer != null && !asked.Contains(nextServer, StringComparer.OrdinalIgnoreCase))
             {
@@ -40,16 +40,16 @@ namespace Whois.NET
                 }
                 catch (Exception) when (asked.Count > 1)
                 {
-                    // A referred server that cannot be reached ends the chain with what came so far.
+                    // A referred server that cannot be reached ends the chain; the last reply stands.
                     break;
                 }
-                raw.Append(reply);
+                raw = reply;
 
                 Match match = referral.Match(reply);
                 nextServer = followReferrals && match.Success ? match.Groups[2].Value : null;
             }
 
-            return new WhoisResponse() { Raw = raw.ToString() };
+            return new WhoisResponse() { Raw = raw };
         }
 
         private static string ask(string server, int port, string query, Encoding encoding, int timeout, int retries)

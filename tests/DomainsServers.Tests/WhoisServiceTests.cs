@@ -69,6 +69,19 @@ public class WhoisServiceTests : IDisposable
     }
 
     [Fact]
+    public async Task ParseDomain_UnknownDomainKeepsRootRecordOut()
+    {
+        listener.Start();
+        Task server = serve("domain: ORG\nrefer: localhost\ncreated: 1985-01-01\n", "No match for \"NOSUCH.ORG\".\n");
+
+        WhoisService whois = new WhoisService();
+        Assert.True(await whois.parseDomain("nosuch.org"));
+        await server;
+
+        Assert.Equal(DateTime.MinValue, whois.creationDate);
+    }
+
+    [Fact]
     public async Task ParseDomain_FailsOnRateLimitOrWithNoServer()
     {
         listener.Start();
