@@ -33,7 +33,11 @@ namespace DomainsServers.Data
 				if (_dataCenter == null)
 				{
 					_dataCenter = new DataCenter();
-					_dataCenter.connectToDb();
+					if (!_dataCenter.connectToDb())
+					{
+						// The start stops here, as the tree and every edit need the open database.
+						throw new InvalidOperationException("Unable to open the database " + PathMap.pathDb);
+					}
 					_dataCenter.regenerateTree();
 				}
 
@@ -177,6 +181,7 @@ namespace DomainsServers.Data
 				}
 				catch (Exception ex)
 				{
+					Services.SqliteDb.sqlite.debugError(ex.Message);
 				}
 			}
 			return false;

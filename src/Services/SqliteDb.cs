@@ -75,8 +75,8 @@ namespace DomainsServers.Services
 				{
 					using (SqliteCommand cmd = sqlConnection.CreateCommand())
 					{
-						debugQuery(cmd);
 						cmd.CommandText = sqlStr;
+						debugQuery(cmd);
 						cmd.ExecuteNonQuery();
 					}
 				}
@@ -304,7 +304,7 @@ namespace DomainsServers.Services
 			// backticks doubled. The id is compared as Guid.ToString() text.
 			string sqlCommand = "SELECT COUNT(`id`) FROM `" + (tableName ?? "").Replace("`", "``") + "` WHERE `id`=@id";
 			NameValueCollection sqlParams = new NameValueCollection() { { "@id", itemId.ToString() } };
-			return sqlite.executeScalar(sqlCommand, sqlParams) != 0;
+			return sqlite.executeScalar(sqlCommand, sqlParams) > 0;
 		}
 
 		/// <summary>
